@@ -1,0 +1,47 @@
+using System;
+using ExitGames.Client.Photon;
+using MMO.Client.Unity.Reseption;
+using MMO.Client.Unity.Simulation;
+using MMO.Common;
+using MMO.Common.Operations;
+
+namespace MMO.Client.Unity.Operations
+{
+    public class Cl2Rc_TryAddToGroup : MMO.Common.Operations.Cl2Rc_TryAddToGroup
+    {
+        /// <summary>
+        /// Sends only the id. The answer reaches the caller through the callback or the returned
+        /// handler's Response.
+        /// </summary>
+        public static Handler SendRequest(Rc rc, int iId, Action<IOperationHandler, EOpRet> callback = null)
+        {
+            Handler handler = new Handler(rc);
+            handler.Request.m_id = iId;
+            rc.RequestOperation(EType.S2Cl_TryAddToGroup, handler, callback, true);
+            return handler;
+        }
+
+
+        #region Nested Handler
+
+        public class Handler : ClBaseOperationHandler<Request, Response>
+        {
+            private readonly Reseption.Rc m_rc;
+
+            public Handler(Rc rc) : base(new Request(), new Response())
+            {
+                m_rc = rc;
+            }
+
+            /// <summary>
+            /// The response is not applied to any local state.
+            /// </summary>
+            public override EOpRet OnStart()
+            {
+                return EOpRet.Success;
+            }
+        }
+
+        #endregion
+    }
+}
