@@ -82,5 +82,49 @@ namespace StaticData
 			= new System.Collections.Generic.Dictionary<long, StaticData.weapon_type>();
 		public System.Collections.Generic.Dictionary<long, StaticData.week_xp_event> week_xp_event
 			= new System.Collections.Generic.Dictionary<long, StaticData.week_xp_event>();
+
+		/// <summary>
+		/// Fills every table from StaticData.json beside this assembly. A column missing from a row
+		/// stays IsNull; a row is keyed by its id, or by its load position where the table has none.
+		/// </summary>
+		public void Init()
+		{
+			string path = System.IO.Path.Combine(System.AppContext.BaseDirectory, "StaticData.json");
+			using (System.Text.Json.JsonDocument doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(path)))
+			{
+				foreach (System.Reflection.FieldInfo table in GetType().GetFields())
+				{
+					System.Text.Json.JsonElement rows;
+					if (!doc.RootElement.TryGetProperty(table.Name, out rows))
+						continue;
+
+					if (table.FieldType == typeof(System.Collections.Generic.List<string>))
+					{
+						foreach (System.Text.Json.JsonElement name in rows.EnumerateArray())
+							botNames.Add(name.GetString());
+						continue;
+					}
+
+					System.Type rowType = table.FieldType.GetGenericArguments()[1];
+					System.Collections.IDictionary dict = (System.Collections.IDictionary)table.GetValue(this);
+					foreach (System.Text.Json.JsonElement jsonRow in rows.EnumerateArray())
+					{
+						object row = System.Activator.CreateInstance(rowType);
+						foreach (System.Reflection.FieldInfo column in rowType.GetFields())
+						{
+							System.Text.Json.JsonElement value;
+							if (jsonRow.TryGetProperty(column.Name, out value) && value.ValueKind != System.Text.Json.JsonValueKind.Null)
+								column.SetValue(row, System.Activator.CreateInstance(column.FieldType, System.Text.Json.JsonSerializer.Deserialize(value, column.FieldType.GetGenericArguments()[0])));
+							else
+								column.SetValue(row, System.Activator.CreateInstance(column.FieldType));
+						}
+
+						System.Reflection.FieldInfo id = rowType.GetField("id");
+						long key = id == null ? dict.Count : ((Sql2Cs.Variant<int>)id.GetValue(row)).Value;
+						dict.Add(key, row);
+					}
+				}
+			}
+		}
 	}
 }
