@@ -1,0 +1,10 @@
+namespace MMO.Common.Operations
+{
+    /// <summary>
+    /// Picks up a drop.
+    /// </summary>
+    public class TryPickUp : Operation
+    {
+        public override EType Type { get { return EType.TryPickUp; } }
+    }
+}
