@@ -1,4 +1,3 @@
-using System;
 using ExitGames.Client.Photon;
 using MMO.Common.NetData;
 using MMO.Common.Operations;
@@ -7,7 +6,6 @@ using UnityEngine;
 using MMO.Client.Unity.Items;
 using MMO.Client.Unity.Reseption;
 using MMO.Client.Unity.World.Rules;
-using StaticData;
 
 namespace MMO.Client.Unity.GameStates
 {

@@ -18,6 +18,7 @@ namespace MMO.Client.Unity.IoC
 
         protected override void Config()
         {
+            Register<ILocalStorage>(new LocalStorage(System.IO.Path.Combine(System.AppContext.BaseDirectory, "LocalStorage")));
         }
     }
 }

@@ -547,6 +547,8 @@ namespace MMO.Client.Unity.Reseption
             SalesInfo = new SalesInfo();
             SalesInfo.token = data.m_saleToken;
             SalesInfo.vehicleId = data.m_vehicleId;
+            if (OnStartSales != null)
+                OnStartSales(SalesInfo.token, SalesInfo.vehicleId);
         }
 
 
