@@ -61,15 +61,20 @@ namespace Tests
             return m_game;
         }
 
-        protected void Pump(Func<bool> done)
+        /// <summary>
+        /// Runs the frames, by default the reception's and the game's updates, until done.
+        /// </summary>
+        protected void Pump(Func<bool> done, Action update = null)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!done())
             {
                 Assert.True(watch.ElapsedMilliseconds < 5000, "timed out");
-                if (m_rc != null)
+                if (update != null)
+                    update();
+                if (update == null && m_rc != null)
                     m_rc.Update();
-                if (m_game != null)
+                if (update == null && m_game != null)
                     m_game.Update();
                 Thread.Sleep(2);
             }
