@@ -62,7 +62,6 @@ namespace ExitGames.Client.Photon
         Connect,
         Disconnect,
         Exception,
-        ExceptionOnConnect,
         TimeoutDisconnect,
         DisconnectByServer,
         DisconnectByServerUserLimit,
