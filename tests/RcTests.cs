@@ -185,6 +185,12 @@ namespace Tests
             List<int> bought = new List<int>();
             rc.OnItemHasBeenBought = item => bought.Add(item.vehicle_id.Value);
 
+            // Store purchases, those carrying an order and signature, are answered unpaid.
+            Run(cb => rc.TryBuyVehicle(3, "order1", "sig", null, cb));
+            Run(cb => rc.TryBuyMoney(100, "order2", "sig", cb));
+            Assert.False(rc.HasVehicle(3));
+            Assert.Equal(200, rc.Money);
+
             Run(cb => Cl2Rc_TryToBuyStock.SendRequest(rc, 1, cb));
             Assert.Equal(175, rc.Money);
             Run(cb => rc.TryBuyVehicle(3, "", "", null, cb));
@@ -199,21 +205,6 @@ namespace Tests
             Run(cb => Cl2Rc_TryToBuyGood.SendRequest(rc, 1, cb));
             Assert.Equal(15, rc.Money);
             Assert.InRange((rc.VipExpires - DateTime.UtcNow).TotalDays, 29.9, 30);
-        }
-
-        [Fact]
-        public void R8_StorePurchasesAreUnpaidUntilATestPays()
-        {
-            Rc rc = ConnectRc();
-
-            Run(cb => rc.TryBuyVehicle(3, "order1", "sig", null, cb));
-            Run(cb => rc.TryBuyMoney(100, "order2", "sig", cb));
-            Assert.False(rc.HasVehicle(3));
-            Assert.Equal(200, rc.Money);
-
-            m_server.StorePaid = true;
-            Run(cb => rc.TryBuyVehicle(3, "order3", "sig", null, cb));
-            Assert.True(rc.HasVehicle(3));
         }
 
         [Fact]

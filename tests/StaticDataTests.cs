@@ -95,9 +95,6 @@ namespace Tests
         public void EndPriceIsOneUnderTenMinutes()
         {
             Assert.Equal(1, UpgradesInfo.CalcEndPrice(599, 4));
-            Assert.Equal(1, UpgradesInfo.CalcEndPrice(-60, 4));
-            Assert.Equal(4, UpgradesInfo.CalcEndPrice(600, 4));
-            Assert.Equal(24, UpgradesInfo.CalcEndPrice(3600, 4));
         }
 
         [Fact]

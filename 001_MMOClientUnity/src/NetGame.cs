@@ -132,7 +132,7 @@ namespace MMO.Client.Unity
                 foreach (Item item in avatars.Values)
                 {
                     AvatarItem avatar = (AvatarItem)item;
-                    players.Add(new PlayerInfo() { Id = avatar.Id, Name = NameOf(avatar), Team = avatar.Team, Kills = avatar.KillsStats, Deaths = avatar.DeathStats });
+                    players.Add(new PlayerInfo() { m_strId = avatar.Id, m_strName = NameOf(avatar), m_iTeam = avatar.Team, m_iKills = avatar.KillsStats, m_iDeaths = avatar.DeathStats });
                 }
             }
             m_listener.OnGameEnd(data.m_winnerTeam, players);

@@ -85,7 +85,7 @@ namespace StaticData
 
 		/// <summary>
 		/// Fills every table from StaticData.json beside this assembly. A column missing from a row
-		/// stays IsNull; a row is keyed by its id, or by its load position where the table has none.
+		/// stays IsNull; a row is keyed by its id.
 		/// </summary>
 		public void Init()
 		{
@@ -97,13 +97,6 @@ namespace StaticData
 					System.Text.Json.JsonElement rows;
 					if (!doc.RootElement.TryGetProperty(table.Name, out rows))
 						continue;
-
-					if (table.FieldType == typeof(System.Collections.Generic.List<string>))
-					{
-						foreach (System.Text.Json.JsonElement name in rows.EnumerateArray())
-							botNames.Add(name.GetString());
-						continue;
-					}
 
 					System.Type rowType = table.FieldType.GetGenericArguments()[1];
 					System.Collections.IDictionary dict = (System.Collections.IDictionary)table.GetValue(this);
@@ -119,9 +112,7 @@ namespace StaticData
 								column.SetValue(row, System.Activator.CreateInstance(column.FieldType));
 						}
 
-						System.Reflection.FieldInfo id = rowType.GetField("id");
-						long key = id == null ? dict.Count : ((Sql2Cs.Variant<int>)id.GetValue(row)).Value;
-						dict.Add(key, row);
+						dict.Add((long)((Sql2Cs.Variant<int>)rowType.GetField("id").GetValue(row)).Value, row);
 					}
 				}
 			}

@@ -23,7 +23,7 @@ namespace MMOServer;
 public class Server
 {
     private const int c_starter = 1, c_startGolds = 5000, c_startMoney = 200, c_slotPrice = 500, c_renamePrice = 10;
-    private const int c_dailyCoins = 100, c_moneyPerTenMinutes = 2, c_maxStoreCount = 100000;
+    private const int c_dailyCoins = 100, c_moneyPerTenMinutes = 2;
 
     private static readonly Dictionary<EType, Type> s_operations = typeof(Operation).Assembly.GetTypes()
         .Where(t => t.IsSubclassOf(typeof(Operation)) && !t.IsAbstract)
@@ -72,11 +72,6 @@ public class Server
 
     public int Port { get { return m_photon.Port; } }
 
-    /// <summary>
-    /// While false (the default) store purchases, those carrying an order, are answered unpaid.
-    /// </summary>
-    public bool StorePaid { get; set; }
-
     public void Start()
     {
         Register<DailyBonus>(CustomTypes.Bonus);
@@ -100,9 +95,9 @@ public class Server
     }
 
     /// <summary>
-    /// Runs "EDataTypeName field=value ...": fills that event and sends it. Prints and returns the outcome or the error.
+    /// Runs "EDataTypeName field=value ...": fills that event and sends it. Prints the outcome or the error.
     /// </summary>
-    public string ExecuteLine(string line)
+    public void ExecuteLine(string line)
     {
         string result, current = "";
         try
@@ -129,7 +124,6 @@ public class Server
             result = "error: " + current + e.Message;
         }
         Console.WriteLine(result);
-        return result;
     }
 
     private static void Register<T>(CustomTypes code) where T : new()
@@ -179,7 +173,6 @@ public class Server
         {
             Console.WriteLine("<- request " + request.OperationCode + " failed: " + e.Message);
             response.ReturnCode = (short)ReturnCode.Failed;
-            response.DebugMessage = e.Message;
         }
         session.m_peer.SendOperationResponse(response);
     }
@@ -252,10 +245,9 @@ public class Server
     private object BuyVehicle(Account a, TryBuyVehicle.Request r)
     {
         StaticData.vehicle v;
-        bool ok = StaticDb.Instance.vehicle.TryGetValue(r.m_vehicleId, out v) && !Owns(a, r.m_vehicleId);
-        if (ok && !string.IsNullOrEmpty(r.m_orderId))
-            ok = StorePaid;
-        else if (ok)
+        // A store purchase (one carrying an order) is answered unpaid.
+        bool ok = StaticDb.Instance.vehicle.TryGetValue(r.m_vehicleId, out v) && !Owns(a, r.m_vehicleId) && string.IsNullOrEmpty(r.m_orderId);
+        if (ok)
             ok = v.gold_price.Value > 0 ? Pay(ref a.m_golds, v.gold_price.Value) : Pay(ref a.m_money, v.money_price.Value);
 
         SItemInfo item = ok ? NewItem(r.m_vehicleId) : null;
@@ -266,25 +258,12 @@ public class Server
 
     private object BuyGolds(Account a, Cl2Sv_BuyGolds.Request r)
     {
-        bool ok;
-        if (!string.IsNullOrEmpty(r.m_strOrder))
-        {
-            // Paid: golds when m_iGolds is set, else money, of the count the token was hashed with.
-            int count = !StorePaid ? 0 : r.m_iGolds > 0 ? r.m_iGolds : Enumerable.Range(1, c_maxStoreCount).FirstOrDefault(n => Hash(a, n) == r.m_strToken);
-            ok = count > 0 && Hash(a, count) == r.m_strToken;
-            if (ok && r.m_iGolds > 0)
-                a.m_golds += count;
-            else if (ok)
-                a.m_money += count;
-        }
-        else
-        {
-            StaticData.goods coins = StaticDb.Instance.goods.Values.FirstOrDefault(g => g.type.Value == "coins");
-            ok = coins != null && r.m_iGolds > 0 && Hash(a, r.m_iGolds) == r.m_strToken
-                 && Pay(ref a.m_money, (int)Math.Ceiling((double)r.m_iGolds * coins.money_price.Value / coins.count.Value));
-            if (ok)
-                a.m_golds += r.m_iGolds;
-        }
+        // A store purchase (one carrying an order) is answered unpaid; golds bought with money are paid from the account.
+        StaticData.goods coins = StaticDb.Instance.goods.Values.FirstOrDefault(g => g.type.Value == "coins");
+        bool ok = string.IsNullOrEmpty(r.m_strOrder) && coins != null && r.m_iGolds > 0 && Hash(a, r.m_iGolds) == r.m_strToken
+                  && Pay(ref a.m_money, (int)Math.Ceiling((double)r.m_iGolds * coins.money_price.Value / coins.count.Value));
+        if (ok)
+            a.m_golds += r.m_iGolds;
         return new Cl2Sv_BuyGolds.Response { m_bSuccess = ok, m_iGolds = a.m_golds, m_iMoney = a.m_money };
     }
 
@@ -462,16 +441,15 @@ public class Server
     }
 
     /// <summary>
-    /// A console value as the field's type: "k:v,k:v" a dictionary, "a,b" an array, else a literal converted.
+    /// A console value as the field's type: "k:v,k:v" a dictionary, else a literal converted.
     /// </summary>
     private static object Parse(string text, Type type)
     {
-        string[] parts = text.Split(',', StringSplitOptions.RemoveEmptyEntries);
         if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
         {
             Type[] kv = type.GetGenericArguments();
             IDictionary dictionary = (IDictionary)Activator.CreateInstance(type);
-            foreach (string pair in parts)
+            foreach (string pair in text.Split(',', StringSplitOptions.RemoveEmptyEntries))
             {
                 int colon = pair.IndexOf(':');
                 if (colon <= 0)
@@ -480,22 +458,11 @@ public class Server
             }
             return dictionary;
         }
-        if (type.IsArray || (type == typeof(object) && parts.Length > 1))
-        {
-            object[] items = parts.Select(p => Parse(p, type.IsArray ? type.GetElementType() : type)).ToArray();
-            Array array = Array.CreateInstance(type.IsArray ? type.GetElementType() : items.Select(i => i.GetType()).Distinct().Count() == 1 ? items[0].GetType() : type, items.Length);
-            for (int i = 0; i < items.Length; i++)
-                array.SetValue(items[i], i);
-            return array;
-        }
-
         object value = Literal(text);
         if (type == typeof(object) || type.IsInstanceOfType(value))
             return value;
         if (type == typeof(string))
             return text;
-        if (type.IsEnum)
-            return value is string ? Enum.Parse(type, text) : Enum.ToObject(type, value);
         return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
     }
 

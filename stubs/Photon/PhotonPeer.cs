@@ -48,7 +48,7 @@ namespace ExitGames.Client.Photon
         }
 
         /// <summary>
-        /// Adds a custom type to the registry shared by every peer and the server; false when the type or code is taken.
+        /// Adds a custom type to the registry shared by every peer and the server, replacing an earlier one.
         /// </summary>
         public static bool RegisterType(Type customType, byte code, SerializeMethod serializeMethod, DeserializeMethod constructor)
         {
@@ -63,7 +63,7 @@ namespace ExitGames.Client.Photon
             int colon = serverAddress == null ? -1 : serverAddress.LastIndexOf(':');
             int port;
             if (m_state != PeerStateValue.Disconnected || colon < 1
-                || !int.TryParse(serverAddress.Substring(colon + 1), out port) || port < 1 || port > 65535)
+                || !int.TryParse(serverAddress.Substring(colon + 1), out port))
                 return false;
             string host = serverAddress.Substring(0, colon);
             int timeout = DisconnectTimeout;
@@ -105,17 +105,6 @@ namespace ExitGames.Client.Photon
         }
 
         /// <summary>
-        /// Closes the connection and drops what was not serviced; the next Service raises Disconnect.
-        /// </summary>
-        public void Disconnect()
-        {
-            if (m_link == null || m_state == PeerStateValue.Disconnected)
-                return;
-            m_state = PeerStateValue.Disconnecting;
-            Close(m_link, StatusCode.Disconnect, true);
-        }
-
-        /// <summary>
         /// Sends an operation request; false when not connected or the send failed.
         /// </summary>
         public bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable)
@@ -138,7 +127,7 @@ namespace ExitGames.Client.Photon
             }
             catch (Exception)
             {
-                Close(link, StatusCode.Disconnect, false);
+                Close(link, StatusCode.Disconnect);
                 return;
             }
             Push(link, StatusCode.Connect);
@@ -149,12 +138,12 @@ namespace ExitGames.Client.Photon
             }
             catch (Exception e) when (Frame.IsLinkError(e))
             {
-                Close(link, StatusCode.DisconnectByServer, false);
+                Close(link, StatusCode.DisconnectByServer);
             }
             catch (Exception e)
             {
                 Push(link, "PhotonPeer: " + e.Message);
-                Close(link, StatusCode.Disconnect, false);
+                Close(link, StatusCode.Disconnect);
             }
         }
 
@@ -187,15 +176,13 @@ namespace ExitGames.Client.Photon
         /// <summary>
         /// Closes a link once and queues the status that reports it.
         /// </summary>
-        private void Close(Link link, StatusCode status, bool dropPending)
+        private void Close(Link link, StatusCode status)
         {
             lock (m_lock)
             {
                 if (link.Closed)
                     return;
                 link.Closed = true;
-                if (dropPending)
-                    m_queue.Clear();
                 m_queue.Enqueue(status);
             }
             link.Client.Close();

@@ -16,7 +16,7 @@ namespace ExitGames.Client.Photon
     {
         private enum Tag : byte
         {
-            Null, Bool, Byte, Short, Int, Long, Float, Double, String, Array, Dictionary, Hashtable, Custom, Object,
+            Null, Bool, Byte, Int, Long, Float, String, Array, Dictionary, Custom, Object,
         }
 
         private class CustomType
@@ -29,20 +29,18 @@ namespace ExitGames.Client.Photon
 
         private static readonly Type[] s_simpleTypes =
         {
-            null, typeof(bool), typeof(byte), typeof(short), typeof(int), typeof(long), typeof(float), typeof(double), typeof(string),
+            null, typeof(bool), typeof(byte), typeof(int), typeof(long), typeof(float), typeof(string),
         };
         private static readonly Dictionary<Type, CustomType> s_customByType = new Dictionary<Type, CustomType>();
         private static readonly Dictionary<byte, CustomType> s_customByCode = new Dictionary<byte, CustomType>();
 
         /// <summary>
-        /// Adds a custom type to the registry shared by clients and server; false when the type or code is taken.
+        /// Adds a custom type to the registry shared by clients and server, replacing an earlier one.
         /// </summary>
         internal static bool RegisterType(Type type, byte code, SerializeMethod serializeMethod, DeserializeMethod constructor)
         {
             lock (s_customByType)
             {
-                if (s_customByType.ContainsKey(type) || s_customByCode.ContainsKey(code))
-                    return false;
                 CustomType custom = new CustomType { Type = type, Code = code, Serialize = serializeMethod, Deserialize = constructor };
                 s_customByType[type] = custom;
                 s_customByCode[code] = custom;
@@ -62,11 +60,9 @@ namespace ExitGames.Client.Photon
             {
                 case bool v: writer.Write(v); break;
                 case byte v: writer.Write(v); break;
-                case short v: writer.Write(v); break;
                 case int v: writer.Write(v); break;
                 case long v: writer.Write(v); break;
                 case float v: writer.Write(v); break;
-                case double v: writer.Write(v); break;
                 case string v: writer.Write(v); break;
                 case Array array:
                     writer.Write(array.Length);
@@ -96,11 +92,9 @@ namespace ExitGames.Client.Photon
                 return null;
             if (type == typeof(bool)) return reader.ReadBoolean();
             if (type == typeof(byte)) return reader.ReadByte();
-            if (type == typeof(short)) return reader.ReadInt16();
             if (type == typeof(int)) return reader.ReadInt32();
             if (type == typeof(long)) return reader.ReadInt64();
             if (type == typeof(float)) return reader.ReadSingle();
-            if (type == typeof(double)) return reader.ReadDouble();
             if (type == typeof(string)) return reader.ReadString();
             if (type.IsArray)
             {
@@ -142,10 +136,6 @@ namespace ExitGames.Client.Photon
                 writer.Write((byte)Tag.Array);
                 WriteType(writer, type.GetElementType());
             }
-            else if (type == typeof(Hashtable))
-            {
-                writer.Write((byte)Tag.Hashtable);
-            }
             else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
             {
                 writer.Write((byte)Tag.Dictionary);
@@ -167,7 +157,6 @@ namespace ExitGames.Client.Photon
                 case Tag.Null: return null;
                 case Tag.Object: return typeof(object);
                 case Tag.Array: return ReadType(reader).MakeArrayType();
-                case Tag.Hashtable: return typeof(Hashtable);
                 case Tag.Dictionary: return typeof(Dictionary<,>).MakeGenericType(ReadType(reader), ReadType(reader));
                 case Tag.Custom:
                     byte code = reader.ReadByte();
@@ -207,7 +196,6 @@ namespace ExitGames.Client.Photon
         private const byte REQUEST = 1;
         private const byte RESPONSE = 2;
         private const byte EVENT = 3;
-        private const int MAX_LENGTH = 64 << 20;
 
         /// <summary>
         /// Builds the frame of an application name (string), OperationRequest, OperationResponse or EventData.
@@ -232,7 +220,6 @@ namespace ExitGames.Client.Photon
                     writer.Write(RESPONSE);
                     writer.Write(response.OperationCode);
                     writer.Write(response.ReturnCode);
-                    Protocol.Serialize(writer, response.DebugMessage);
                     Protocol.Serialize(writer, response.Parameters);
                     break;
                 case EventData eventData:
@@ -257,8 +244,6 @@ namespace ExitGames.Client.Photon
             byte[] head = new byte[4];
             stream.ReadExactly(head);
             int length = BinaryPrimitives.ReadInt32LittleEndian(head);
-            if (length < 1 || length > MAX_LENGTH)
-                throw new InvalidDataException("Frame: bad length " + length + ".");
             byte[] body = new byte[length];
             stream.ReadExactly(body);
             BinaryReader reader = new BinaryReader(new MemoryStream(body));
@@ -273,7 +258,6 @@ namespace ExitGames.Client.Photon
                     {
                         OperationCode = reader.ReadByte(),
                         ReturnCode = reader.ReadInt16(),
-                        DebugMessage = (string)Protocol.Deserialize(reader),
                         Parameters = ReadParameters(reader),
                     };
                 case EVENT:

@@ -41,7 +41,6 @@ namespace ExitGames.Client.Photon
     {
         public byte OperationCode;
         public short ReturnCode;
-        public string DebugMessage;
         public Dictionary<byte, object> Parameters;
     }
 
@@ -73,16 +72,11 @@ namespace ExitGames.Client.Photon
         Disconnected,
         Connecting,
         Connected,
-        Disconnecting,
     }
 
     public enum DebugLevel : byte
     {
-        OFF,
         ERROR,
-        WARNING,
-        INFO,
-        ALL,
     }
 
     /// <summary>

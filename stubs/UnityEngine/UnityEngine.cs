@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): only the members the client code calls, in plain .NET;
 // not the real engine.
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 
@@ -67,27 +66,18 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Player preferences, kept in memory only.
+    /// Player preferences; nothing here writes them, so none is ever set.
     /// </summary>
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, string> s_values = new Dictionary<string, string>();
-
         public static string GetString(string key, string defaultValue)
         {
-            lock (s_values)
-            {
-                string value;
-                return s_values.TryGetValue(key, out value) ? value : defaultValue;
-            }
+            return defaultValue;
         }
 
         public static bool HasKey(string key)
         {
-            lock (s_values)
-            {
-                return s_values.ContainsKey(key);
-            }
+            return false;
         }
     }
 

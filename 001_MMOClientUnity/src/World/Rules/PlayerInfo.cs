@@ -5,10 +5,10 @@ namespace MMO.Client.Unity.World.Rules
     /// </summary>
     public class PlayerInfo
     {
-        public string Id;
-        public string Name;
-        public int Team;
-        public int Kills;
-        public int Deaths;
+        public string m_strId;
+        public string m_strName;
+        public int m_iTeam;
+        public int m_iKills;
+        public int m_iDeaths;
     }
 }

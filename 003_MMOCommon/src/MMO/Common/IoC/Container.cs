@@ -20,16 +20,9 @@ namespace MMO.Common.IoC
             m_instances[typeof(T)] = instance;
         }
 
-        /// <summary>
-        /// Throws InvalidOperationException when nothing is registered for T.
-        /// </summary>
         public T Resolve<T>()
         {
-            object instance;
-            if (!m_instances.TryGetValue(typeof(T), out instance))
-                throw new InvalidOperationException("Nothing is registered for " + typeof(T).FullName);
-
-            return (T)instance;
+            return (T)m_instances[typeof(T)];
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,8 +5,7 @@ using System.Reflection;
 namespace MMO.Common.Serialization
 {
     /// <summary>
-    /// Photon serializer for a custom type: writes T's public fields in declaration order. Fields
-    /// may be int, byte, bool, string, float, long, short or double; a null string is written as "".
+    /// Photon serializer for a custom type: writes T's public fields, all int, in declaration order.
     /// </summary>
     public static class CustomSerialization<T> where T : new()
     {
@@ -21,21 +19,7 @@ namespace MMO.Common.Serialization
             using (BinaryWriter writer = new BinaryWriter(stream))
             {
                 foreach (FieldInfo field in s_fields)
-                {
-                    object value = field.GetValue(obj);
-                    switch (Type.GetTypeCode(field.FieldType))
-                    {
-                        case TypeCode.Int32:    writer.Write((int)value);               break;
-                        case TypeCode.Byte:     writer.Write((byte)value);              break;
-                        case TypeCode.Boolean:  writer.Write((bool)value);              break;
-                        case TypeCode.String:   writer.Write((string)value ?? "");      break;
-                        case TypeCode.Single:   writer.Write((float)value);             break;
-                        case TypeCode.Int64:    writer.Write((long)value);              break;
-                        case TypeCode.Int16:    writer.Write((short)value);             break;
-                        case TypeCode.Double:   writer.Write((double)value);            break;
-                        default: throw new NotSupportedException(typeof(T).Name + "." + field.Name + " has an unsupported type");
-                    }
-                }
+                    writer.Write((int)field.GetValue(obj));
                 writer.Flush();
                 return stream.ToArray();
             }
@@ -48,22 +32,7 @@ namespace MMO.Common.Serialization
             using (BinaryReader reader = new BinaryReader(new MemoryStream(data)))
             {
                 foreach (FieldInfo field in s_fields)
-                {
-                    object value;
-                    switch (Type.GetTypeCode(field.FieldType))
-                    {
-                        case TypeCode.Int32:    value = reader.ReadInt32();     break;
-                        case TypeCode.Byte:     value = reader.ReadByte();      break;
-                        case TypeCode.Boolean:  value = reader.ReadBoolean();   break;
-                        case TypeCode.String:   value = reader.ReadString();    break;
-                        case TypeCode.Single:   value = reader.ReadSingle();    break;
-                        case TypeCode.Int64:    value = reader.ReadInt64();     break;
-                        case TypeCode.Int16:    value = reader.ReadInt16();     break;
-                        case TypeCode.Double:   value = reader.ReadDouble();    break;
-                        default: throw new NotSupportedException(typeof(T).Name + "." + field.Name + " has an unsupported type");
-                    }
-                    field.SetValue(obj, value);
-                }
+                    field.SetValue(obj, reader.ReadInt32());
             }
             return obj;
         }

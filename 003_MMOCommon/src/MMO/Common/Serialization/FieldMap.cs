@@ -19,9 +19,6 @@ namespace MMO.Common.Serialization
         /// </summary>
         public static Dictionary<byte, object> ToParams(object obj)
         {
-            if (obj == null)
-                throw new ArgumentNullException("obj");
-
             Dictionary<byte, object> parameters = new Dictionary<byte, object>();
             FieldInfo[] fields = Fields(obj.GetType());
             for (int i = 0; i < fields.Length; i++)
@@ -44,11 +41,6 @@ namespace MMO.Common.Serialization
         /// </summary>
         public static void FromParams(object target, Dictionary<byte, object> parameters)
         {
-            if (target == null)
-                throw new ArgumentNullException("target");
-            if (parameters == null)
-                return;
-
             FieldInfo[] fields = Fields(target.GetType());
             for (int i = 0; i < fields.Length; i++)
             {
@@ -66,17 +58,10 @@ namespace MMO.Common.Serialization
             if (type.IsInstanceOfType(value))
                 return value;
 
-            try
-            {
-                if (type.IsEnum)
-                    return Enum.ToObject(type, Convert.ChangeType(value, Enum.GetUnderlyingType(type)));
+            if (type.IsEnum)
+                return Enum.ToObject(type, Convert.ChangeType(value, Enum.GetUnderlyingType(type)));
 
-                return Convert.ChangeType(value, type);
-            }
-            catch (Exception e)
-            {
-                throw new InvalidCastException("Can't read " + value.GetType().Name + " into " + field.DeclaringType.Name + "." + field.Name, e);
-            }
+            return Convert.ChangeType(value, type);
         }
 
         private static FieldInfo[] Fields(Type type)
