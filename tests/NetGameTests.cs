@@ -72,6 +72,8 @@ namespace Tests
             Assert.True(foreign.IsVisible);
             Subscribe("b1", EItemType.Bullet, 1, 0, Props(ReplicationFields.WeaponId, 1, ReplicationFields.CasterItemId, "f1"));
             Subscribe("d1", EItemType.Drop, 1, 0, Props(ReplicationFields.DropType, (byte)2, ReplicationFields.DropCount, 5));
+            Subscribe("x1", (EItemType)7, 1, 0);
+            Assert.Null(Get((EItemType)7, "x1"));
             Bullet bullet = (Bullet)Get(EItemType.Bullet, "b1");
             Assert.Equal(2, bullet.Team);
             Assert.Same(foreign, bullet.Caster);

@@ -210,12 +210,14 @@ namespace MMO.Client.Unity.GameStates
                 return;
             }
 
-            // Only these three types produce an item, and the lines below need one.
+            // Only these three types produce an item, and the lines below need one; any other
+            // type is dropped.
             switch ((EItemType)data.m_itemType)
             {
                 case EItemType.Avatar: item = new ForeignItem(data.m_itemId, (EItemType)data.m_itemType, m_game, data.m_avatarsItemId, data.m_replication); break;
                 case EItemType.Bullet: item = new Bullet(data.m_itemId, (EItemType)data.m_itemType, m_game, data.m_avatarsItemId, data.m_replication); break;
                 case EItemType.Drop: item = new Drop(data.m_itemId, m_game, data.m_avatarsItemId, data.m_replication); break;
+                default: return;
             }
 
             Vector3 vPos2 = new Vector3(data.m_positionX, data.m_positionY, data.m_positionZ);
