@@ -86,8 +86,7 @@ namespace StaticData.Upgrades {
         /// level 3 adds rows 0, 1 and 2.
         /// </summary>
         public static void ApplyAllUpgradesArmor(vehicle record, int iLevel) {
-            var resultLevel = ClampLevel(iLevel, record.id.Value);
-            var i = resultLevel;
+            var i = ClampLevel(iLevel, record.id.Value);
             // With level 0 the index is -1, so the loop never runs and nothing is added.
             while (i >= 0) {
                 var upgradeRecord = Upgrades[record.upgrade_table.Value][i];
@@ -97,8 +96,7 @@ namespace StaticData.Upgrades {
         }
 
         public static void ApplyAllUpgradesEngine(vehicle record, int iLevel) {
-            var resultLevel = ClampLevel(iLevel, record.id.Value);
-            var i = resultLevel;
+            var i = ClampLevel(iLevel, record.id.Value);
             while (i >= 0) {
                 var upgradeRecord = Upgrades[record.upgrade_table.Value][i];
                 record.speed.Value = record.speed.Value + upgradeRecord.velocity.Value;
@@ -107,8 +105,7 @@ namespace StaticData.Upgrades {
         }
 
         public static void ApplyAllUpgradesTower(vehicle record, int iLevel) {
-            var resultLevel = ClampLevel(iLevel, record.id.Value);
-            var i = resultLevel;
+            var i = ClampLevel(iLevel, record.id.Value);
             while (i >= 0) {
                 var upgradeRecord = Upgrades[record.upgrade_table.Value][i];
                 record.attackspeed.Value = record.attackspeed.Value + upgradeRecord.attack_speed.Value;
@@ -117,8 +114,7 @@ namespace StaticData.Upgrades {
         }
 
         public static void ApplyAllUpgradesGun(vehicle record, int iLevel) {
-            var resultLevel = ClampLevel(iLevel, record.id.Value);
-            var i = resultLevel;
+            var i = ClampLevel(iLevel, record.id.Value);
             while (i >= 0) {
                 var upgradeRecord = Upgrades[record.upgrade_table.Value][i];
                 record.damage.Value = record.damage.Value + upgradeRecord.damage.Value;
@@ -160,7 +156,7 @@ namespace StaticData.Upgrades {
                 return 1;
             // The cost is not rounded up to whole blocks. For example, 15 minutes at 4 per ten
             // minutes gives (int)6.0 = 6.
-            return (int)(((double)timeToUpg.TotalMinutes / 10d) * moneyPerTenMinutes);
+            return (int)((timeToUpg.TotalMinutes / 10d) * moneyPerTenMinutes);
         }
 
         // Проверяет, есть ли такой апгрейд для запрошенной техники.
