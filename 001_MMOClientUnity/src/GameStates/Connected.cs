@@ -57,17 +57,17 @@ namespace MMO.Client.Unity.GameStates
 
         public void OnDeactivate()
         {
-            m_game.OpManager.UnRegister((EType)EType.EnterToWorld);
-            m_game.OpManager.UnRegister((EType)EType.Move);
-            m_game.OpManager.UnRegister((EType)EType.LookToPoint);
-            m_game.OpManager.UnRegister((EType)EType.TryAttack);
-            m_game.OpManager.UnRegister((EType)EType.CreateExplosion);
-            m_game.OpManager.UnRegister((EType)EType.GetProperties);
-            m_game.OpManager.UnRegister((EType)EType.TryPickUp);
-            m_game.OpManager.UnRegister((EType)EType.Cl2Sv_CheatsDetected);
-            m_game.OpManager.UnRegister((EType)EType.Cl2Sv_TryToRespawn);
-            m_game.OpManager.UnRegister((EType)EType.Cl2Sv_ChangeAiState);
-            m_game.OpManager.UnRegister((EType)EType.Cl2Sv_TryToChangeVehicle);
+            m_game.OpManager.UnRegister(EType.EnterToWorld);
+            m_game.OpManager.UnRegister(EType.Move);
+            m_game.OpManager.UnRegister(EType.LookToPoint);
+            m_game.OpManager.UnRegister(EType.TryAttack);
+            m_game.OpManager.UnRegister(EType.CreateExplosion);
+            m_game.OpManager.UnRegister(EType.GetProperties);
+            m_game.OpManager.UnRegister(EType.TryPickUp);
+            m_game.OpManager.UnRegister(EType.Cl2Sv_CheatsDetected);
+            m_game.OpManager.UnRegister(EType.Cl2Sv_TryToRespawn);
+            m_game.OpManager.UnRegister(EType.Cl2Sv_ChangeAiState);
+            m_game.OpManager.UnRegister(EType.Cl2Sv_TryToChangeVehicle);
         }
 
         /// <summary>
@@ -135,8 +135,7 @@ namespace MMO.Client.Unity.GameStates
             s_iCount++;
             // The response goes to whatever was registered for this operation code, so codes
             // unregistered in OnDeactivate are not served.
-            bool bRes = m_game.OpManager.OnOperationResponsed((EType)operationResponse.OperationCode, operationResponse.Parameters, (ReturnCode)operationResponse.ReturnCode);
-            return bRes;
+            return m_game.OpManager.OnOperationResponsed((EType)operationResponse.OperationCode, operationResponse.Parameters, (ReturnCode)operationResponse.ReturnCode);
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace MMO.Client.Unity.Items
         {
             // WeaponId must be a boxed int. It is widened to long to key the bullet table, and an
             // absent id fails here in the constructor.
-            m_record = StaticDb.Instance.bullet[(long)(int)replication[(byte)ReplicationFields.WeaponId]];
+            m_record = StaticDb.Instance.bullet[(int)replication[(byte)ReplicationFields.WeaponId]];
             // A non-string value yields null, and then Team gives -1 and Caster gives null.
             m_strCasterId = replication[(byte)ReplicationFields.CasterItemId] as string;
         }

@@ -38,7 +38,7 @@ namespace MMO.Client.Unity.Operations
                     m_rc.Golds = Response.m_coins;
 
                     // Goods are looked up by the requested id widened to long.
-                    var good = StaticDb.Instance.goods[(long)Request.m_goodId];
+                    var good = StaticDb.Instance.goods[Request.m_goodId];
                     // "account" goods extend VIP time by count days. The extension starts from the
                     // current expiry if it is still ahead, otherwise from now. With 2 days left, a
                     // 30-day good leaves 32; an expired account gets 30 days from now.

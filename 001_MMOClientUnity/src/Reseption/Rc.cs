@@ -263,12 +263,11 @@ namespace MMO.Client.Unity.Reseption
                     // Reading this property uses up an attempt whenever it returns true, and saves
                     // the new count. Starting from the stored default of 5, the sixth read returns
                     // false. Use MigrateAttempts to check without spending one.
-                    bool ret = def.m_migrationCount > 0;
                     def.m_migrationCount -= 1;
 
                     LocaleStorage.SaveStruct(RC_ACCOUT_INFO, def);
 
-                    return ret;
+                    return true;
                 }
             }
 
@@ -477,9 +476,7 @@ namespace MMO.Client.Unity.Reseption
 
         public void OnOperationResponse(OperationResponse operationResponse)
         {
-            // The operation code goes through byte before becoming EType, matching the byte-sized
-            // codes used by OpManager.
-            m_peer.OpManager.OnOperationResponsed((EType)((byte)operationResponse.OperationCode), operationResponse.Parameters, (ReturnCode)operationResponse.ReturnCode);
+            m_peer.OpManager.OnOperationResponsed((EType)operationResponse.OperationCode, operationResponse.Parameters, (ReturnCode)operationResponse.ReturnCode);
         }
 
         public void OnStatusChanged(StatusCode statusCode)
