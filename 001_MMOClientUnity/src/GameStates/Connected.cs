@@ -224,8 +224,8 @@ namespace MMO.Client.Unity.GameStates
             m_game.AddItem(item);
             // A new item is subscribed to the area but not yet marked visible.
             item.AddSubscribedInterestArea(data.m_interestAreaId);
-            // Properties are requested only when m_itemType is 0.
-            if (data.m_itemType == 0)
+            // Properties are requested only for an avatar.
+            if ((EItemType)data.m_itemType == EItemType.Avatar)
                 item.GetProperties();
         }
 

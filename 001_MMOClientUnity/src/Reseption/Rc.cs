@@ -583,7 +583,7 @@ namespace MMO.Client.Unity.Reseption
             DateTime localTime = DateTime.Now.AddMinutes(delta);
             message.m_strTime = localTime.Hour + ":" + (localTime.Minute < 10 ? ("0" + localTime.Minute): localTime.Minute.ToString());
             
-            if (data.m_messageType == 1)
+            if (message.m_eType == EChatMessageType.Message)
             {
                 List<SChatMessage> arMessages = null;
                 if (!m_arChatMessages.TryGetValue(data.m_channelId, out arMessages))
@@ -592,9 +592,9 @@ namespace MMO.Client.Unity.Reseption
                     m_arChatMessages.Add(data.m_channelId, arMessages);
                 }
 
-                // Only type 1 messages are stored. Their server id is replaced by their index in
-                // the channel list, so ids run 0, 1, 2 per channel. Other types are only forwarded
-                // to listeners.
+                // Only Message-type messages are stored. Their server id is replaced by their
+                // index in the channel list, so ids run 0, 1, 2 per channel. Other types are only
+                // forwarded to listeners.
                 message.m_iMessageId = arMessages.Count;
                 arMessages.Add(message);
                 m_arNewMessagesInChannels.Add(data.m_channelId);
