@@ -10,10 +10,10 @@ namespace MMO.Client.Unity.Operations
 {
     public class Cl2Rc_TryToBuySlot : MMO.Common.Operations.Cl2Rc_TryToBuySlot
     {
-        public static Handler SendRequest(Rc rc, string iType, Action<IOperationHandler, EOpRet> callback = null)
+        public static Handler SendRequest(Rc rc, string strType, Action<IOperationHandler, EOpRet> callback = null)
         {
             Handler handler = new Handler(rc);
-            handler.Request.m_type = iType;
+            handler.Request.m_type = strType;
             rc.RequestOperation(EType.S2Cl_TryToBuySlot, handler, callback, true);
 
             return handler;
