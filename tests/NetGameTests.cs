@@ -37,7 +37,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G1_G2_ConnectsEntersTheWorldAndDisconnects()
+        public void ConnectsEntersTheWorldAndDisconnects()
         {
             NetGame game = new NetGame(this, 1);
             Assert.Equal(GameState.Disconnected, game.State);
@@ -59,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G3_ItemsAreReplicated()
+        public void ItemsAreReplicated()
         {
             ConnectGame();
             Subscribe("f1", EItemType.Avatar, 1, 0);
@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G3_SubscribeAgainChecksTheRevision()
+        public void SubscribeAgainChecksTheRevision()
         {
             MyItem avatar = ConnectGame().Avatar;
             Subscribe("f1", EItemType.Avatar, 1, 5);
@@ -108,7 +108,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G4_ItemUpdatesFromTheServer()
+        public void ItemUpdatesFromTheServer()
         {
             MyItem avatar = ConnectGame().Avatar;
             Assert.True(avatar.RequestMove(new Vector3(4, 0, 6), new Vector3(0, 0, 1), true));
@@ -130,7 +130,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G5_AttacksWaitForTheWeaponCooldown()
+        public void AttacksWaitForTheWeaponCooldown()
         {
             MyItem avatar = ConnectGame().Avatar;
             Vector3 zero = new Vector3(0, 0, 0);
@@ -152,7 +152,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G6_SceneObjectsAndInteractors()
+        public void SceneObjectsAndInteractors()
         {
             ConnectGame();
             m_game.OnEvent(Event(new SceneObjectReplication() { m_objectId = 4, m_data = Props(1, "closed") }));
@@ -173,7 +173,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G7_GameEndRewardsTheAvatarAndReportsThePlayers()
+        public void GameEndRewardsTheAvatarAndReportsThePlayers()
         {
             Rc rc = ConnectRc();
             string avatarId = ConnectGame().Avatar.Id;
@@ -209,14 +209,14 @@ namespace Tests
         }
 
         [Fact]
-        public void G8_ChangeAiStateIsAnswered()
+        public void ChangeAiStateIsAnswered()
         {
             ConnectGame();
             Assert.Equal(EOpRet.Success, Run(cb => MMO.Client.Unity.Operations.Cl2Sv_ChangeAiState.SendRequest(m_game, "f1", EChangeAiStateType.Aim, 1, "avatar1", cb)));
         }
 
         [Fact]
-        public void P1_StartConnectsLogsInAndJoinsTheGame()
+        public void StartConnectsLogsInAndJoinsTheGame()
         {
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();

@@ -20,7 +20,7 @@ namespace Tests
     public class RcTests : ClientTestBase
     {
         [Fact]
-        public void R1_ConnectsAndDisconnects()
+        public void ConnectsAndDisconnects()
         {
             Rc rc = new Rc(this, new MMO.Client.Unity.NetSettings() { ServerAddress = Address });
             m_rc = rc;
@@ -38,7 +38,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R1_BadAddressIsRefusedAndStaysDisconnected()
+        public void BadAddressIsRefusedAndStaysDisconnected()
         {
             Rc rc = new Rc(this, new MMO.Client.Unity.NetSettings() { ServerAddress = "no port" });
             Assert.False(rc.Init(new MMO.Client.Unity.Peer(rc)));
@@ -47,7 +47,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R2_R15_R16_LoginFillsTheAccount()
+        public void LoginFillsTheAccount()
         {
             Rc rc = ConnectRc();
 
@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R3_CurrenciesRaiseChangesAndLevelFollowsXp()
+        public void CurrenciesRaiseChangesAndLevelFollowsXp()
         {
             Rc rc = new Rc(this, new MMO.Client.Unity.NetSettings());
             List<string> changes = new List<string>();
@@ -88,7 +88,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R4_GuidAndMigrationAttemptsAreKeptInStorage()
+        public void GuidAndMigrationAttemptsAreKeptInStorage()
         {
             Rc first = new Rc(this, new MMO.Client.Unity.NetSettings());
             string guid = first.Guid;
@@ -109,7 +109,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R5_ChatMessagesAreKeptPerChannel()
+        public void ChatMessagesAreKeptPerChannel()
         {
             Rc rc = ConnectRc();
             List<SChatMessage> received = new List<SChatMessage>();
@@ -132,7 +132,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R6_FriendStateChanges()
+        public void FriendStateChanges()
         {
             Rc rc = ConnectRc();
             List<string> events = new List<string>();
@@ -156,7 +156,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R7_GroupIsCreatedUpdatedAndDropped()
+        public void GroupIsCreatedUpdatedAndDropped()
         {
             Rc rc = ConnectRc();
             int requests = 0, changes = 0;
@@ -179,7 +179,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R8_ShopWithTheGamesCurrencies()
+        public void ShopWithTheGamesCurrencies()
         {
             Rc rc = ConnectRc();
             List<int> bought = new List<int>();
@@ -208,7 +208,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R8_SaleEventIsKeptAndRaised()
+        public void SaleEventIsKeptAndRaised()
         {
             Rc rc = new Rc(this, new MMO.Client.Unity.NetSettings());
             string raised = null;
@@ -222,7 +222,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R9_SlotsAreBoughtAndChanged()
+        public void SlotsAreBoughtAndChanged()
         {
             Rc rc = ConnectRc();
             int changed = 0;
@@ -238,7 +238,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R10_UpgradeRunsAndTheManagerEndsIt()
+        public void UpgradeRunsAndTheManagerEndsIt()
         {
             Rc rc = ConnectRc();
             int finished = 0;
@@ -256,7 +256,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R10_RunningUpgradeIsFoundAtConnectAndEndedWithMoney()
+        public void RunningUpgradeIsFoundAtConnectAndEndedWithMoney()
         {
             ConnectRc();
             Run(cb => Cl2Rc_TryStartUpgrade.SendRequest(m_rc, EUpgradeType.Gun, 1, false, cb));
@@ -272,7 +272,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R10_ItemUpgradeChangeEvent()
+        public void ItemUpgradeChangeEvent()
         {
             Rc rc = ConnectRc();
             int seen = -1;
@@ -286,7 +286,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R11_R12_R14_DailyBonusRenameAndAds()
+        public void DailyBonusRenameAndAds()
         {
             Rc rc = ConnectRc();
 
@@ -302,7 +302,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R13_MigrationBringsTheOtherAccount()
+        public void MigrationBringsTheOtherAccount()
         {
             Rc first = ConnectRc();
             string firstGuid = first.Guid;
@@ -319,7 +319,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R16_AddItemWithoutUpdateLeavesVehiclesAlone()
+        public void AddItemWithoutUpdateLeavesVehiclesAlone()
         {
             Rc rc = new Rc(this, new MMO.Client.Unity.NetSettings());
             rc.Items = new List<StaticData.item>();
@@ -334,7 +334,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R17_JoinGameEventAsksToJoin()
+        public void JoinGameEventAsksToJoin()
         {
             Rc rc = ConnectRc();
             string asked = null;

@@ -19,7 +19,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S1_TablesLoadOnFirstUseAndAreKeyedById()
+        public void TablesLoadOnFirstUseAndAreKeyedById()
         {
             Assert.Equal("tank_hunter", StaticDb.Instance.vehicle[2].prefab.Value);
             Assert.Equal(250, StaticDb.Instance.levelup[3].xp.Value);
@@ -36,7 +36,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S2_VehicleRecordIsFreshOnEachRead()
+        public void VehicleRecordIsFreshOnEachRead()
         {
             vehicle first = StaticDb.InstantiateVehicleRecord;
             first.damage.Value = 99;
@@ -49,7 +49,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S3_UpgradesAddTheirStepsToTheRecord()
+        public void UpgradesAddTheirStepsToTheRecord()
         {
             vehicle record = LightVehicle();
             // Level 2 reads the row with step 2, although it is loaded first.
@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S4_PricesAndTimesComeFromTheVehiclesTable()
+        public void PricesAndTimesComeFromTheVehiclesTable()
         {
             Hashtable coins = UpgradesInfo.CalcStartPrice(1, 1);
             Hashtable money = UpgradesInfo.CalcStartPrice(5, 1);
@@ -98,7 +98,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S5_MaximumsAreCachedFromTheFirstSettings()
+        public void MaximumsAreCachedFromTheFirstSettings()
         {
             Assert.Equal(0, UpgradesInfo.GetMaxVelocity());
             Assert.Equal(0f, UpgradesInfo.MaxAttackSpeedWithCoef);
@@ -116,7 +116,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S6_BonusListsAreBuiltFromWeaponRows()
+        public void BonusListsAreBuiltFromWeaponRows()
         {
             Assert.Equal(new[] { 2, 3, 4, 6, 7, 8, 9, 11, 12 }, BonusDb.m_bonuses.Select(b => b.m_recordWeapon.id.Value));
             Assert.DoesNotContain(BonusDb.m_bonuses, b => b.m_bAutoUse);
